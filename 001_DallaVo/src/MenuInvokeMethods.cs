@@ -260,6 +260,33 @@ public class MenuInvokeMethods : MonoBehaviour
         EtceteraAndroidManager.alertButtonClickedEvent -= buySkipAlertButtonClicked;
     }
 
+    // Coin shop buttons, one per pack.
+    void Buy10ThousandCoins()
+    {
+        BuyCoins(PurchaseManager.Instance.productIdentifier10ThousandCoins);
+    }
+
+    void Buy75ThousandCoins()
+    {
+        BuyCoins(PurchaseManager.Instance.productIdentifier75ThousandCoins);
+    }
+
+    void Buy200ThousandCoins()
+    {
+        BuyCoins(PurchaseManager.Instance.productIdentifier200ThousandCoins);
+    }
+
+    void Buy1MillionCoins()
+    {
+        BuyCoins(PurchaseManager.Instance.productIdentifier1Million);
+    }
+
+    void BuyCoins(string _product)
+    {
+        PurchaseManager.Instance.Purchase(_product);
+        StartCoroutine("ShowSpinner");
+    }
+
     IEnumerator ShowSpinner()
     {
         yield return new WaitForSeconds(0.2f);
