@@ -53,9 +53,11 @@ namespace UnityEngine
 			LoadPending();
 		}
 
+		// Each hold is a new press of its keys.
 		public static void Hold(IEnumerable<KeyCode> _keys)
 		{
 			s_held = new HashSet<KeyCode>(_keys);
+			s_heldBefore.Clear();
 		}
 
 		// Holds fingers at these points: a new finger begins, one held on stays.

@@ -34,9 +34,9 @@ namespace UnityEngine
 
 		internal static void Load()
 		{
-			s_values.Clear();
 			if (Engine.PrefsFile == null || !File.Exists(Engine.PrefsFile))
 				return;
+			s_values.Clear();
 			foreach (string[] f in File.ReadAllLines(Engine.PrefsFile).Select(l => l.Split('\t')))
 				s_values[f[1]] = f[0] == "Int32" ? int.Parse(f[2]) : f[0] == "Single" ? (object)float.Parse(f[2], CultureInfo.InvariantCulture) : f[2];
 		}
