@@ -130,7 +130,7 @@ public static class Scenes
 		}
 
 		NADSManager nads = new GameObject("NADS").AddComponent<NADSManager>();
-		nads.nadsIdentifier = "dallavo";
+		nads.nadsIdentifier = "example";
 		nads.defaultNADSTexture = new Texture2D(512, 256);
 	}
 
@@ -166,6 +166,7 @@ public static class Scenes
 
 		GameObject ui;
 		MenuInvokeMethods menu = PanelManager(out ui);
+		ui.transform.position = new Vector3(0, -1000, 0); // the UI's colliders stay apart from the level
 		GameObject game = Obj("GamePanel", ui), win = Obj("WinPanal", ui), lose = Obj("LosePanal", ui), options = Obj("Options", ui);
 		GameObject bubble = Obj("BuyBubble", ui), coinShop = Obj("CoinShop", ui), change = Obj("ChangeStage", ui);
 

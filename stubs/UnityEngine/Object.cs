@@ -35,6 +35,7 @@ namespace UnityEngine
 				foreach (Component c in go.m_components.ToArray())
 					Destroy(c);
 				go.transform.parent = null;
+				go.transform.m_destroyed = true;
 				Engine.s_objects.Remove(go);
 			}
 			else
