@@ -78,10 +78,13 @@ public class Player
 		foreach (string name in _names)
 		{
 			KeyCode key;
-			UIButton button = Shown(name).Select(o => o.GetComponent<UIButton>()).FirstOrDefault(b => b);
 			if (Enum.TryParse(name, out key))
+			{
 				keys.Add(key);
-			else if (button)
+				continue;
+			}
+			UIButton button = Shown(name).Select(o => o.GetComponent<UIButton>()).FirstOrDefault(b => b);
+			if (button)
 				buttons.Add(button);
 			else
 				Engine.Print("no button " + name + " shown");
