@@ -104,8 +104,10 @@ public class Player
 		{
 			Engine.Step();
 			// The feature-ads pick is shown once its list has loaded.
+			if (m_adShown)
+				continue;
 			NADSManager nads = Engine.Objects.Select(o => o.GetComponent<NADSManager>()).FirstOrDefault(n => n && n.ads != null);
-			if (nads && !m_adShown)
+			if (nads)
 			{
 				m_adShown = true;
 				NADSItem ad = nads.getAd();
