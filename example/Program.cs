@@ -24,6 +24,8 @@ public class Player
 	{
 		Scenes.Register();
 		Engine.Start("LoadLevelScene");
+		// The loading scene's frame, which loads the main menu.
+		Frames(1);
 	}
 
 	public void Do(string _line)

@@ -21,7 +21,6 @@ public static class Game
 	{
 		Player player = new Player();
 		player.Launch();
-		player.Do("wait 2");
 		return player;
 	}
 

@@ -48,8 +48,10 @@ public class JobTests
 		player.Do("tap Level2");
 		Assert.True(Game.Printed("alert: This stage is locked!"));
 		player.Do("tap Level1");
+		player.Do("tap NextLevel");
 		player.Do("wait 3");
-		Assert.True(Game.Printed("scene: City1"));
+		Assert.True(Game.Printed("no button NextLevel shown") && !Game.Printed("scene: City2"));
+		Assert.Equal("GamePanel", Game.Panel());
 	}
 
 	[Fact]

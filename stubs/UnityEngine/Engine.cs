@@ -69,14 +69,7 @@ namespace UnityEngine
 
 		public static void Step()
 		{
-			MonoBehaviour[] scripts = Live().ToArray();
-			foreach (MonoBehaviour s in scripts.Where(s => !s.m_started))
-			{
-				s.m_started = true;
-				IEnumerator routine = Call(s, "Start") as IEnumerator;
-				if (routine != null)
-					StartCoroutine(s, routine);
-			}
+			MonoBehaviour[] scripts = StartNew();
 			foreach (MonoBehaviour s in scripts.Where(s => !s.m_destroyed && s.enabled && s.gameObject.active))
 				Call(s, "Update");
 			foreach (KeyValuePair<MonoBehaviour, Func<bool>> r in s_routines.ToArray())
@@ -121,6 +114,20 @@ namespace UnityEngine
 			Screen.width = 1280;
 			EtceteraAndroid.Reset();
 			IABAndroid.Reset();
+		}
+
+		// Start runs once, before a script's first Update; a loaded scene's scripts start as it loads.
+		static MonoBehaviour[] StartNew()
+		{
+			MonoBehaviour[] scripts = Live().ToArray();
+			foreach (MonoBehaviour s in scripts.Where(s => !s.m_started))
+			{
+				s.m_started = true;
+				IEnumerator routine = Call(s, "Start") as IEnumerator;
+				if (routine != null)
+					StartCoroutine(s, routine);
+			}
+			return scripts;
 		}
 
 		static IEnumerable<MonoBehaviour> Live()
@@ -188,7 +195,7 @@ namespace UnityEngine
 			return _child == _ancestor || (_child.parent && Related(_child.parent, _ancestor));
 		}
 
-		// A load keeps only the objects marked DontDestroyOnLoad.
+		// A load keeps only the objects marked DontDestroyOnLoad; the new scene's scripts start before the next frame.
 		static void LoadPending()
 		{
 			if (s_pendingScene == null)
@@ -202,6 +209,7 @@ namespace UnityEngine
 			Print("scene: " + scene);
 			s_scenes[scene]();
 			load.isDone = true;
+			StartNew();
 		}
 	}
 }
