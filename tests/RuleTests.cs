@@ -73,7 +73,13 @@ public class StageControllerTests
 		Assert.True(stages.GetLevelsCompleted());
 		stages.SetStageBest();
 		Assert.True(Game.Printed("leaderboard 0: 210.00"));
-		Assert.Equal(10.0f, PlayerPrefs.GetFloat("PlayerTotalCityScore"));
+		PlayerPrefs.SetFloat("City20Time", 8.0f);
+		stages.SetStageBest();
+		Assert.True(Game.Printed("leaderboard 0: 208.00"));
+		PlayerPrefs.SetFloat("City20Time", 9.0f);
+		stages.SetStageBest();
+		Assert.False(Game.Printed("leaderboard 0: 209.00"));
+		Assert.Equal(208.0f, PlayerPrefs.GetFloat("PlayerTotalCityScore"));
 	}
 }
 

@@ -362,7 +362,7 @@ public class StageController : MonoBehaviour {
         if (highestScore < oldScore || oldScore <= 0.0f){
 
         	Debug.Log("Sending the new game centre score: " + highestScore / 21);
-        	PlayerPrefs.SetFloat(string.Format("PlayerTotal{0}Score", GetCurrentStageName()), highestScore / 21);
+        	PlayerPrefs.SetFloat(string.Format("PlayerTotal{0}Score", GetCurrentStageName()), highestScore);
 
 			float highestScoreToSend = highestScore;
 			OpenFeintController.ReportScore(CurrentStage, highestScoreToSend);
