@@ -40,9 +40,24 @@ public class StageControllerTests
 		Assert.Equal("001100", PlayerPrefs.GetString("StageController_StagesUnlocked"));
 		stages.UnlockAllStages();
 		Assert.True(stages.IsLevelUnlocked(3, 20));
+		Assert.Equal(21, stages.MaxLevelUnlocked(0));
 		Game.Reset();
 		PlayerPrefs.SetString("UnlockedAllStages", "True");
 		Assert.True(StageController.Instance.IsStageUnlocked(3));
+	}
+
+	[Fact]
+	public void NextLevelGoesOnPastLevel17AndWrapsAfterTheLast()
+	{
+		Game.Reset();
+		StageController stages = StageController.Instance;
+		stages.CurrentLevel = 17;
+		stages.NextLevel();
+		Assert.Equal(18, stages.CurrentLevel);
+		Assert.True(stages.IsLevelUnlocked(0, 18));
+		stages.CurrentLevel = 20;
+		stages.NextLevel();
+		Assert.Equal(0, stages.CurrentLevel);
 	}
 
 	[Fact]

@@ -42,7 +42,7 @@ public class PlayStage : MonoBehaviour {
 			FlurryAndroid.logEvent(string.Format("Selected stage {0}",StageController.Instance.GetCurrentStageName()));
 			transform.parent.transform.parent.transform.parent.transform.parent.GetComponent<SetLevels>().SetupLevels();
 		} else if (StageController.Instance.CanUnlockStage(m_stageIdx)) {
-			FlurryAndroid.logEvent(string.Format("Pressed tried to play locked stage {0}",StageController.Instance.GetCurrentStageName()));
+			FlurryAndroid.logEvent(string.Format("Pressed tried to play locked stage {0}",StageController.Instance.GetStageName(m_stageIdx)));
 			EtceteraAndroidManager.alertButtonClickedEvent += buyStageAlertClicked; 
 			EtceteraAndroid.showAlert("This stage is locked!", "Fancy unlocking all stages now? Or just play your way through.", "Cancel", "Unlock");
 		}

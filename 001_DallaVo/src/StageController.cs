@@ -121,6 +121,7 @@ public class StageController : MonoBehaviour {
 				for(int t = 0; t < maxLevel; t++) {
 					if(GetBestTime(t) > 0.0f) {
 						stageString[i] = '1';
+						stages[i].unlocked = true;
 						break;
 					}
 				}
@@ -136,7 +137,7 @@ public class StageController : MonoBehaviour {
 	
 	
 	public void NextLevel() {
-		currentLevel = currentLevel < 17 ? currentLevel+1 : 0;
+		currentLevel = currentLevel < maxLevel - 1 ? currentLevel+1 : 0;
 		UnlockLevel(currentStage, currentLevel);
 	}
 	
@@ -260,7 +261,7 @@ public class StageController : MonoBehaviour {
 				PopulateLevels(stageIndex);
 			}
 			
-			int tempMaxLevel = 0;
+			int tempMaxLevel = stages[stageIndex].numberOfLevels;
 			// loop through all the levels upto the total possible number of levels and stop when we find the one that is locked
 			for(int i = 0; i < stages[stageIndex].numberOfLevels; i++) {
 				if(stages[stageIndex].levelUnlocked[i] == false) {
