@@ -362,11 +362,10 @@ public class StageController : MonoBehaviour {
         Debug.Log("Setting the new game centre scores current: " + oldScore + " New time: " + highestScore);
         if (highestScore < oldScore || oldScore <= 0.0f){
 
-        	Debug.Log("Sending the new game centre score: " + highestScore / 21);
+        	Debug.Log("Sending the new game centre score: " + highestScore / maxLevel);
         	PlayerPrefs.SetFloat(string.Format("PlayerTotal{0}Score", GetCurrentStageName()), highestScore);
 
-			float highestScoreToSend = highestScore;
-			OpenFeintController.ReportScore(CurrentStage, highestScoreToSend);
+			OpenFeintController.ReportScore(CurrentStage, highestScore);
 		}
 	} 
 	
