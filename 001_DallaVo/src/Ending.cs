@@ -170,12 +170,12 @@ public class Ending : MonoBehaviour {
     {
         // The sound object must carry at least five AudioSources in this order: three stars, lose,
         // then win.
-        GameObject m_soundObj = (GameObject)Instantiate(m_endingSounds);
-        m_starOne =    m_soundObj.GetComponents<AudioSource>()[0];
-        m_starTwo =    m_soundObj.GetComponents<AudioSource>()[1];
-        m_starThree =  m_soundObj.GetComponents<AudioSource>()[2];
-        m_loseSound =  m_soundObj.GetComponents<AudioSource>()[3];
-        m_winSound =   m_soundObj.GetComponents<AudioSource>()[4];
+        GameObject soundObj = (GameObject)Instantiate(m_endingSounds);
+        m_starOne =    soundObj.GetComponents<AudioSource>()[0];
+        m_starTwo =    soundObj.GetComponents<AudioSource>()[1];
+        m_starThree =  soundObj.GetComponents<AudioSource>()[2];
+        m_loseSound =  soundObj.GetComponents<AudioSource>()[3];
+        m_winSound =   soundObj.GetComponents<AudioSource>()[4];
     }
 
     public void PlayStar(int _idx)
