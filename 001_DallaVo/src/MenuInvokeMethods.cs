@@ -135,8 +135,8 @@ public class MenuInvokeMethods : MonoBehaviour
         {
             // SoundOn is 0 when sound is off and any other value when it is on. The button shown
             // is the one that switches to the other state.
-            bool intToBool = (PlayerPrefs.GetInt("SoundOn") == 0) ? false : true;
-            if (intToBool)
+            bool soundOn = PlayerPrefs.GetInt("SoundOn") != 0;
+            if (soundOn)
             {
                 m_soundOnButton.gameObject.active = false;
                 m_soundOffButton.gameObject.active = true;
